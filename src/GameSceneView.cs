@@ -212,10 +212,10 @@ public class GameSceneView : ASceneView<GameSceneView, net.dorrino.jollyjellies.
 	
 	/// <summary>
 	/// Five taps within an 80 pixel square in the top-right corner toggle the cheat buttons, FPS
-	/// and debug displays. Screen y starts at the bottom, so the check uses point.y &lt; 80.
+	/// and debug displays. Screen y starts at the bottom, so the top is point.y &gt; Screen.height - 80.
 	/// </summary>
 	private void CheckForDebugMenu(Vector2 point) {
-		if (point.x > Screen.width - 80 && point.y < 80) {
+		if (point.x > Screen.width - 80 && point.y > Screen.height - 80) {
 			_debugClickCounter += 1;
 		}
 

@@ -1,0 +1,6 @@
+public enum ShapeColorType {
+    Red,
+    Yellow,
+    Blue,
+    Green
+}
