@@ -89,7 +89,8 @@ public static class Host
 
     private static GameObject[] Active() => Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToArray();
 
-    private static GameObject Find(string name) => Active().First(o => o.name == name);
+    private static GameObject Find(string name) =>
+        Active().FirstOrDefault(o => o.name == name) ?? throw new InvalidOperationException($"no active object {name}");
 
     private static void Show(GameObject gameObject, int depth)
     {
@@ -98,14 +99,14 @@ public static class Host
         if (position.x != 0 || position.y != 0) line += $" at {(Vector2)position}";
         if (gameObject.transform.localScale.x != 1) line += $" scale {gameObject.transform.localScale.x:0.###}";
         var label = gameObject.GetComponent<TextMeshProUGUI>();
-        if (label != null) line += $" \"{label.text}\"";
+        if (label != null) line += $" \"{label.text?.Replace("\n", " | ")}\"";
         var button = gameObject.GetComponent<Button>();
         if (button != null) line += button.interactable ? " [button]" : " [button, not interactable]";
         var image = gameObject.GetComponent<Image>();
         if (image != null && !image.color.Equals(Color.white)) line += $" {image.color}";
         if (image != null && image.fillAmount < 1) line += $" fill {image.fillAmount:0.00}";
-        var sprite = gameObject.GetComponent<SpriteRenderer>();
-        if (sprite != null && sprite.sprite != null) line += $" sprite {sprite.sprite.name}";
+        var sprite = image != null ? image.sprite : gameObject.GetComponent<SpriteRenderer>()?.sprite;
+        if (sprite != null) line += $" sprite {sprite.name}";
         var body = gameObject.GetComponent<Rigidbody2D>();
         if (body != null) line += body.constraints == RigidbodyConstraints2D.FreezeAll ? " frozen" : " free";
         var audio = gameObject.GetComponent<AudioSource>();

@@ -13,7 +13,7 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
     }
     catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException)
     {
-        Console.WriteLine($"Not understood: {line}");
+        Console.WriteLine($"Not understood: {line} ({e.Message})");
     }
 }
 

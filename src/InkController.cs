@@ -16,6 +16,7 @@ public class InkController : MonoBehaviour
     public TextMeshProUGUI ProgressLabel;
 
     public void Reset() {
+        Ink = 1;
         ProgressLabel.SetText("100%");
         InkFill.fillAmount = 1;
         Star1.SetActive(true);

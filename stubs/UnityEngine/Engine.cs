@@ -111,6 +111,11 @@ namespace UnityEngine
             foreach (var gameObject in root.Subtree(false).ToList()) Awaken(gameObject);
         }
 
+        internal static void WakeUp(Component component)
+        {
+            if (Building == null && InLoadedScene(component.gameObject) && component.gameObject.activeInHierarchy) Awaken(component);
+        }
+
         internal static void Destroy(Object obj)
         {
             if (obj is not null && !Doomed.Contains(obj)) Doomed.Add(obj);
@@ -159,11 +164,14 @@ namespace UnityEngine
 
         private static void Awaken(GameObject gameObject)
         {
-            foreach (var behaviour in gameObject.Components.OfType<MonoBehaviour>().Where(b => !b.Awoken).ToList())
-            {
-                behaviour.Awoken = true;
-                Send(behaviour, "Awake");
-            }
+            foreach (var component in gameObject.Components.ToList()) Awaken(component);
+        }
+
+        private static void Awaken(Component component)
+        {
+            if (component.Awoken || !(component is MonoBehaviour behaviour)) return;
+            behaviour.Awoken = true;
+            Send(behaviour, "Awake");
         }
 
         private static List<MonoBehaviour> Behaviours() =>

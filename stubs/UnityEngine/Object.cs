@@ -149,7 +149,7 @@ namespace UnityEngine
             var component = (Component)Activator.CreateInstance(type);
             component.Owner = this;
             Components.Add(component);
-            Engine.WakeUp(this);
+            Engine.WakeUp(component);
             return component;
         }
 

@@ -103,15 +103,18 @@ namespace UnityEngine
     /// </summary>
     public class WWW : YieldInstruction
     {
+        private readonly string _url;
+
         public WWW(string url)
         {
+            _url = url;
             if (File.Exists(url)) bytes = File.ReadAllBytes(url);
             else error = $"Couldn't open file {url}";
         }
 
         public byte[] bytes { get; }
         public string error { get; }
-        public Texture2D texture => new Texture2D(bytes);
+        public Texture2D texture => new Texture2D(bytes) { name = Path.GetFileName(_url) };
         internal override bool Ready => true;
     }
 }
