@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using net.dorrino.jollyjellies;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,7 @@ using Object = UnityEngine.Object;
 /// </summary>
 public abstract class GameTest
 {
+    private static SynchronizationContext _engine;
     private readonly StringWriter _output = new StringWriter();
 
     protected GameTest()
@@ -44,13 +46,16 @@ public abstract class GameTest
     {
         typeof(PlayerService).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Host.Start();
+        _engine = SynchronizationContext.Current;
     }
 
     /// <summary>
-    /// Typed commands, separated by ';'.
+    /// Typed commands, separated by ';', on the engine's frame loop as in the start (xunit puts its
+    /// own synchronization context in place for the test method).
     /// </summary>
     protected static void Type(string commands)
     {
+        SynchronizationContext.SetSynchronizationContext(_engine);
         foreach (var command in commands.Split(';')) Host.Execute(command);
     }
 
