@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using net.dorrino.jollyjellies;
 using UnityEngine;
@@ -19,6 +20,7 @@ public class LevelTests : GameTest
         Assert.Equal("100%", View.InkController.ProgressLabel.text);
         Assert.True(View.InkController.Star3.activeSelf);
         Assert.Equal("Paper2", View.PaperSprite.sprite.name);
+        Assert.Equal(new Vector2(5.625f, 10), View.PaperSprite.size);
         Assert.Equal(10, Camera.main.orthographicSize);
         Assert.Equal(Constants.PadColor, Find<SpriteRenderer>("Pad").color);
         Assert.Equal(RigidbodyConstraints2D.FreezeAll, Find<Rigidbody2D>("Jelly").constraints);
@@ -133,7 +135,7 @@ public class LevelTests : GameTest
     [Fact]
     public void WinningSavesTheStarsAndLoadsTheNextLevel()
     {
-        Type("draw 100 1000 200 1000 300 1000 400 1000;collide Jelly SmallJelly 1");
+        Type("tap 500 500;collide Jelly SmallJelly 1");
 
         Assert.True(View.LevelWon.activeSelf);
         Assert.False(View.ReloadButton.interactable);
@@ -141,7 +143,9 @@ public class LevelTests : GameTest
         Assert.Contains("Event LevelWon: 1", Output);
         Assert.NotNull(Find("HeartFx(Clone)"));
         Assert.NotNull(Find("Happy1") ?? Find("Happy2"));
-        Assert.Equal(0.7f, ProgressModel.Instance.LevelData.Single(l => l.Id == "Level_SimplePushing_3").Ink, 3);
+        Assert.Equal(1, ProgressModel.Instance.LevelData.Single(l => l.Id == "Level_SimplePushing_3").Ink);
+
+        Assert.Contains("\"CurrentLevel\":1", File.ReadAllText(Path.Combine(PathConstants.DataPath, PathConstants.PlayerDataJson)));
 
         Type("frames 120");
         Assert.Equal("Level 2", View.LevelLabel.text);
@@ -159,12 +163,29 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void ALevelWithoutObjectivesNeverWins()
+    public void TheWinNeedsObjectivesEachWithOneJellyOfItsColourLeft()
     {
+        var objective = Find<ColorLevelObjective>("LevelConfigurator");
+        objective.ColorType = ShapeColorType.Blue;
+        Type("collide Jelly SmallJelly 1");
+        Assert.False(View.LevelWon.activeSelf);
+
+        Type("click ReloadButton");
         Object.Destroy(Find<ColorLevelObjective>("LevelConfigurator"));
         Type("frames 1;collide Jelly SmallJelly 1");
-
         Assert.False(View.LevelWon.activeSelf);
+    }
+
+    [Fact]
+    public void CommandsAddedWhileTheQueueRunsWaitTheirTurn()
+    {
+        Type("frames 1");
+        GameSceneController.Get.CommandQueue.Add(new LoadLevelCommand(1)).Execute();
+        GameSceneController.Get.CommandQueue.Add(new LoadLevelCommand(1)).Execute();
+        Type("frames 10");
+
+        Assert.Equal("Level 3", View.LevelLabel.text);
+        Assert.Single(Object.FindObjectsOfType<LevelConfigurator>());
     }
 
     [Fact]

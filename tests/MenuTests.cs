@@ -85,7 +85,7 @@ public class MenuTests : GameTest
     {
         Type(string.Concat(Enumerable.Repeat("tap 1050 1900;", 4)) + "tap 1050 1900");
         Assert.True(View.PrevButton.gameObject.activeSelf);
-        Assert.True(View.FpsDisplay.gameObject.activeSelf);
+        Assert.Equal("60 FPS", View.FpsDisplay.Label.text);
         Assert.True(DebugDisplay.Get.gameObject.activeSelf);
         Assert.Contains("Event LevelStart: 1", DebugDisplay.Get.Label.text);
 
