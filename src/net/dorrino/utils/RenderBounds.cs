@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 namespace net.dorrino.utils
@@ -12,18 +13,16 @@ namespace net.dorrino.utils
         {
             get
             {
-                var bounds = new Bounds(transform.position, Vector3.zero);
                 var renderers = GetComponentsInChildren<Renderer>();
-                for (var i = 0; i < renderers.Length; i++)
+                if (renderers.Length == 0)
                 {
-                    if (i == 0)
-                    {
-                        bounds = renderers[i].bounds;
-                    }
-                    else
-                    {
-                        bounds.Encapsulate(renderers[i].bounds);
-                    }
+                    return new Bounds(transform.position, Vector3.zero);
+                }
+
+                var bounds = renderers[0].bounds;
+                foreach (var renderer in renderers.Skip(1))
+                {
+                    bounds.Encapsulate(renderer.bounds);
                 }
 
                 return bounds;
