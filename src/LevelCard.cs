@@ -47,7 +47,7 @@ public class LevelCard : MonoBehaviour
         var filePath = Path.Combine(PathConstants.DefaultCapturePath, $"{levelname}.jpg");
         var localFileUrl = $"{filePath}";
 
-        var www = new WWW(localFileUrl);
+        using var www = new WWW(localFileUrl);
         await www;
 
         if (www.error == null)

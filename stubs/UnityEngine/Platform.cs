@@ -101,7 +101,7 @@ namespace UnityEngine
     /// <summary>
     /// Reads a local file at once; a missing one sets error.
     /// </summary>
-    public class WWW : YieldInstruction
+    public class WWW : YieldInstruction, IDisposable
     {
         private readonly string _url;
 
@@ -116,5 +116,8 @@ namespace UnityEngine
         public string error { get; }
         public Texture2D texture => new Texture2D(bytes) { name = Path.GetFileName(_url) };
         internal override bool Ready => true;
+
+        // The file is read whole at once, so nothing stays open to release.
+        public void Dispose() { }
     }
 }
