@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 6: playing a level.
+/// Playing a level.
 /// </summary>
 public class LevelTests : GameTest
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7 to 10: the level select, the settings, the hidden debug menu and the camera bounds.
+/// The level select, the settings, the hidden debug menu and the camera bounds.
 /// </summary>
 public class MenuTests : GameTest
 {
