@@ -17,7 +17,7 @@ using Touch = net.dorrino.utils.Touch;
 /// Scene view for the puzzle level: wires the HUD buttons, the hidden debug toggle, sound and
 /// vibration settings, and the draw and ink callbacks.
 /// </summary>
-public class GameSceneView : ASceneView<GameSceneView, net.dorrino.jollyjellies.GameSceneController>
+public class GameSceneView : ASceneView<GameSceneView, GameSceneController>
 {
 	public Canvas UI;
 

@@ -23,12 +23,12 @@ public class ParticleController : MonoBehaviour {
     /// <summary>
     /// Only the first shape to leave the view in a level gets an effect; Reset re-arms it.
     /// </summary>
-    private void AddInvisibleFx(Vector2 postion) {
+    private void AddInvisibleFx(Vector2 position) {
         if (_invisibleFxShown)
             return;
 
         _invisibleFxShown = true;
-        GameObject fx = Instantiate(InvisibleFx, postion, Quaternion.identity);
+        GameObject fx = Instantiate(InvisibleFx, position, Quaternion.identity);
         fx.transform.parent = transform;
     }
 
