@@ -61,12 +61,12 @@ public class LevelConfigurator : MonoBehaviour
 
         // Each colour objective needs at least one shape of its colour; one entry is crossed off
         // for each matching shape found.
-        var obj = LevelObjectives.OfType<ColorLevelObjective>().Select(co => co.ColorType).ToList();
+        var missingColors = LevelObjectives.OfType<ColorLevelObjective>().Select(co => co.ColorType).ToList();
         
         // add eventhandler and visibility controller
         foreach (var shape in _physicObjectObserver.Shapes) {
-            if (obj.Contains(shape.ShapeColor)) {
-                obj.Remove(shape.ShapeColor);
+            if (missingColors.Contains(shape.ShapeColor)) {
+                missingColors.Remove(shape.ShapeColor);
             }
             shape.CollisionAction += PlayCollisionFx;
             shape.MergeAction += PlayPopFx;
@@ -76,7 +76,7 @@ public class LevelConfigurator : MonoBehaviour
             visibilityController.BecameInvisibleAction += position => HandleShapeInvisible(shape);
         }
 
-        if (obj.Count > 0) {
+        if (missingColors.Count > 0) {
             Debug.LogError("Color objective conditions not met!");
         }
     }
@@ -85,11 +85,11 @@ public class LevelConfigurator : MonoBehaviour
         if (!_frozen) return;
         _frozen = false;
         foreach (var shape in _physicObjectObserver.Shapes) {
-            shape.GetComponent<Rigidbody2D>().constraints = 0;
+            shape.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
         }
         
         foreach (var blocker in _physicObjectObserver.Blockers) {
-            blocker.GetComponent<Rigidbody2D>().constraints = 0;
+            blocker.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
         }
     }
 
@@ -160,8 +160,8 @@ public class LevelConfigurator : MonoBehaviour
         if (_allCompleted || _levelLost) return;
         
         var allCompleted = true;
-        foreach (var LevelObjective in LevelObjectives) {
-            allCompleted &= LevelObjective.Completed();
+        foreach (var levelObjective in LevelObjectives) {
+            allCompleted &= levelObjective.Completed();
         }
         
         // An empty objective set would make allCompleted true, so Any() is needed to keep such a
