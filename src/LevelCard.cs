@@ -45,9 +45,8 @@ public class LevelCard : MonoBehaviour
     private async Task LoadScreenShot(string levelname)
     {
         var filePath = Path.Combine(PathConstants.DefaultCapturePath, $"{levelname}.jpg");
-        var localFileUrl = $"{filePath}";
 
-        using var www = new WWW(localFileUrl);
+        using var www = new WWW(filePath);
         await www;
 
         if (www.error == null)

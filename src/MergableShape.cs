@@ -97,7 +97,7 @@ public class MergableShape : MonoBehaviour {
             if (CanGrow) {
                 // Grows by half the mass ratio: a 0.5 shape into a 2.0 shape gives 1 + 0.5/2/2 =
                 // 1.125.
-                float s = (float)((decimal)1 + otherShape.Mass / 2 / Mass);
+                float s = (float)(1 + otherShape.Mass / 2 / Mass);
                 transform.localScale *= s;
             }
 
@@ -116,7 +116,7 @@ public class MergableShape : MonoBehaviour {
             Merged = true;
 
             if (otherShape.CanGrow) {
-                float s = (float)((decimal)1 + Mass / 2 / otherShape.Mass);
+                float s = (float)(1 + Mass / 2 / otherShape.Mass);
                 otherShape.transform.localScale *= s;
             }
 

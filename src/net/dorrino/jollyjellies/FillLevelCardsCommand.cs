@@ -18,7 +18,6 @@ namespace net.dorrino.jollyjellies
             // Levels are assumed played in order, so the count of saved entries gives the highest
             // completed slot; only the slot right after it is unlocked.
             var currentLevel = levelData.Count;
-            var progress = 0f;
 
             // Slots are numbered from 1 in the order of the level_names file, one card per line;
             // an empty line still makes a card.
@@ -35,11 +34,9 @@ namespace net.dorrino.jollyjellies
 
                 if (level != null)
                 {
-                    progress = level.Ink;
-
                     // Cards are set up one at a time, each waiting for its screenshot load, so
                     // they fill in order.
-                    await levelObj.Setup(slot, progress, true, levelName);
+                    await levelObj.Setup(slot, level.Ink, true, levelName);
 
                     levelObj.LoadButton.onClick.AddListener(() =>
                     {

@@ -8,11 +8,11 @@ using net.dorrino.scenehandler;
 
 namespace net.dorrino.jollyjellies {
     
-    	/// <summary>
-    	/// Loads a level scene additively, unloading the current one first. Construct with an
-    	/// offset of 1 or -1 to step through the level list, or with a scene name to jump to it.
-    	/// </summary>
-    	public class LoadLevelCommand : AAsyncCommand {
+    /// <summary>
+    /// Loads a level scene additively, unloading the current one first. Construct with an
+    /// offset of 1 or -1 to step through the level list, or with a scene name to jump to it.
+    /// </summary>
+    public class LoadLevelCommand : AAsyncCommand {
         private readonly int _offset;
         private readonly string _name;
         
@@ -30,12 +30,9 @@ namespace net.dorrino.jollyjellies {
         /// the existing LevelNum is used as it stands.
         /// </summary>
         public override async Task Execute(CancellationToken cancellationToken) {
-            GameSceneController controller;
-            GameSceneView view;
-            int numScenes;
-            controller = GameSceneController.Get;
-            view = controller.SceneView;
-            numScenes = LevelService.Get.All.Count;
+            var controller = GameSceneController.Get;
+            var view = controller.SceneView;
+            var numScenes = LevelService.Get.All.Count;
 
             // Unload old scene if existing
             if (view.LevelLoaded) {
